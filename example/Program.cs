@@ -96,7 +96,7 @@ public static class Program
     {
         Text t => $"text \"{t.text.Replace("\n", "\\n")}\"",
         RectTransform r => $"width {r.sizeDelta.x:0.#}",
-        Selectable s => s.interactable ? c.GetType().Name + " on" : c.GetType().Name + " off",
+        Selectable s => c.GetType().Name + (s.interactable ? " on" : " off"),
         Animator a => "animator " + (a.state ?? "idle"),
         SpriteRenderer s => $"colour ({s.color.r:0.##}, {s.color.g:0.##}, {s.color.b:0.##})",
         MonoBehaviour => c.GetType().Name + string.Concat(c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)

@@ -46,10 +46,11 @@ public static class Scenes
         At(new GameObject("bottom") { tag = "bottom" }, 0, -10.5f).AddComponent<Collider2D>().size = new Vector2(20, 1);
 
         GameObject explosion = Explosion();
-        GameObject[] pickups = { Pickup<puphpcontroller>("puphp").gameObject, Pickup<pupshootboost>("pupshootboost").gameObject, Pickup<puptrishotcontroller>("puptrishot").gameObject };
-        pickups[0].GetComponent<puphpcontroller>().hp = 3;
-        pickups[1].GetComponent<pupshootboost>().duration = 5;
-        pickups[2].GetComponent<puptrishotcontroller>().duration = 5;
+        var puphp = Pickup<puphpcontroller>("puphp");
+        var pupshootboost = Pickup<pupshootboost>("pupshootboost");
+        var puptrishot = Pickup<puptrishotcontroller>("puptrishot");
+        (puphp.hp, pupshootboost.duration, puptrishot.duration) = (3, 5, 5);
+        GameObject[] pickups = { puphp.gameObject, pupshootboost.gameObject, puptrishot.gameObject };
 
         GameObject shard = Ship1("shard", 1, 3, 180, 1, 1, explosion, pickups);
         shard.GetComponent<Collider2D>().size = new Vector2(0.5f, 0.5f);

@@ -126,9 +126,8 @@ public static class Engine
     {
         foreach (Rigidbody2D body in live.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
         {
-            Transform t = body.transform;
-            t.position = new Vector3(t.position.x + body.velocity.x * deltaTime, t.position.y + body.velocity.y * deltaTime, t.position.z);
-            t.rotation = Quaternion.Euler(0, 0, t.rotation.eulerAngles.z + body.angularVelocity * deltaTime);
+            body.transform.position += new Vector3(body.velocity.x * deltaTime, body.velocity.y * deltaTime, 0);
+            body.transform.rotation *= Quaternion.Euler(0, 0, body.angularVelocity * deltaTime);
         }
         List<Collider2D> boxes = live.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
         var now = new HashSet<(Collider2D, Collider2D)>();
