@@ -12,6 +12,7 @@ public class FlashOnHit : MonoBehaviour
     void Start()
     {
         srenderer = GetComponentInChildren<SpriteRenderer>();
+        c = srenderer.color;
     }
 
     void OnTriggerEnter2D(Collider2D coll)
@@ -21,9 +22,6 @@ public class FlashOnHit : MonoBehaviour
 
     IEnumerator Flash()
     {
-        // The color is saved per flash; overlapping flashes in one frame can save white as the
-        // original.
-        c = srenderer.color;
         srenderer.color = Color.white;
         yield return null;
         srenderer.color = c;

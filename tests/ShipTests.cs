@@ -78,7 +78,7 @@ public class ShipTests
     }
 
     [Fact]
-    public void AHitShipFlashesWhiteForOneFrameAndAShotGoesAfterItsLifetime()
+    public void AHitShipFlashesWhiteForOneFrameEvenUnderTwoHitsAtOnceAndAShotGoesAfterItsLifetime()
     {
         Play.Match();
         Play.Do("run 0.5");
@@ -94,6 +94,14 @@ public class ShipTests
         {
             Engine.Step(1 / 60f);
         }
+        Assert.Equal(Color.white, sprite.color);
+        Engine.Step(1 / 60f);
+        Assert.Equal(color, sprite.color);
+        sprite = Play.Spawn(1, 3, 3).GetComponent<SpriteRenderer>();
+        color = sprite.color;
+        Object.Instantiate(Play.Hero.sshot, new Vector3(3, 3, 0), Quaternion.identity);
+        Object.Instantiate(Play.Hero.sshot, new Vector3(3, 3, 0), Quaternion.identity);
+        Engine.Step(1 / 60f);
         Assert.Equal(Color.white, sprite.color);
         Engine.Step(1 / 60f);
         Assert.Equal(color, sprite.color);
