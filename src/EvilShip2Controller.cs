@@ -79,7 +79,7 @@ public class EvilShip2Controller : MonoBehaviour
     {
         // The shot spawns one unit below the ship so it does not start inside its own collider,
         // and inherits this ship's damage.
-        GameObject sshotclone = Instantiate(shot, new Vector2(transform.position.x, transform.position.y - 1), shootspawn.rotation) as GameObject;
+        GameObject sshotclone = Instantiate(shot, new Vector2(transform.position.x, transform.position.y - 1), shootspawn.rotation);
         sshotclone.GetComponent<EvilShotController>().damage = damage;
         shoottimer = 0;
         audios.PlayOneShot(shootsound);
